@@ -1,0 +1,25 @@
+using UnityEngine;
+using AURORS_kernel;
+
+public class EndMatch_root : MonoBehaviour
+{
+    public GameObject winForm;
+    public GameObject loseForm;
+
+    void Awake()
+    {
+        winForm.SetActive(false);
+        loseForm.SetActive(false);
+        MatchEndType type = ClientMetadata.matchEndWindow;
+
+        if (type == MatchEndType.victory)
+        {
+            winForm.SetActive(true);
+        }
+
+        if (type == MatchEndType.defeat)
+        {
+            loseForm.SetActive(true);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using AURORS_kernel;
+
+public class WebSocketCallBacks
+{
+    public FUNC_VOID_STRING onReceivedCallback;
+    public FUNC_VOID_BOOLEAN onCloseCallback;
+}
