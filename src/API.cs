@@ -15,7 +15,7 @@ internal static class API
 {
     private static string webSocketProtocol = "ws";
     private static string baseProtocol = "http";
-    private static string baseUri = "game-host.example:2409";
+    private static string baseUri = Environment.GetEnvironmentVariable("GAME_HOST") ?? "game-host.example:2409";
     private static string suffixUri = "api";
     private static string mediaType = "application/json";
     private static Encoding encoding = Encoding.UTF8;

@@ -1,0 +1,10 @@
+namespace Assets.common.API
+{
+    internal enum APIRequesType
+    {
+        GET,
+        POST,
+        PUT,
+        DELETE
+    }
+}
