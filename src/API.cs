@@ -32,7 +32,7 @@ internal static class API
         ServicePointManager.ServerCertificateValidationCallback +=
             (sender, cert, chain, sslPolicyErrors) => { return sslPolicyErrors == SslPolicyErrors.None; };
         client = new HttpClient();
-        client.BaseAddress = new Uri(baseUri);
+        client.BaseAddress = new Uri($"{baseProtocol}://{baseUri}");
         client.DefaultRequestHeaders.Accept.Clear();
         client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(mediaType));
         webSocket = new WebSocket();
@@ -105,7 +105,7 @@ internal static class API
             ClassNameCallback responceObj = JSON.deserialize<ClassNameCallback>(responseMessage.Content.ReadAsStringAsync().Result);
             callback.Invoke(responceObj);
         }
-        catch (IOException e)
+        catch (Exception e) when (e is IOException || e is HttpRequestException)
         {
             Debug.Log(e);
             callback.Invoke(default);
@@ -137,7 +137,7 @@ internal static class API
 
             throw new HttpRequestException();
         }
-        catch (IOException e)
+        catch (Exception e) when (e is IOException || e is HttpRequestException)
         {
             Debug.Log(e);
             return new HttpResponseMessage();

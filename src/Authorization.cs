@@ -29,6 +29,11 @@ public class Authorization : MonoBehaviour
 
     private void callBackSingInButton<T>(T responceObj) where T : AUTORIZATION
     {
+        if (responceObj == null)
+        {
+            return;
+        }
+
         if (responceObj.message.type.Equals(MESSAGE_TYPE.WARNING))
         {
             if (responceObj.message.description == "version")
@@ -37,7 +42,7 @@ public class Authorization : MonoBehaviour
             }
             else
             {
-                this.errorMessage.SetActive(true);
+                this.openAuthorizationErrorMessage("Неверный логин или пароль!");
             }
         }
 

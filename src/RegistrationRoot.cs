@@ -77,6 +77,11 @@ public class RegistrationRoot : MonoBehaviour
 
     private void callBackCreateButton<T>(T responceObj) where T : REGISTRATION
     {
+        if (responceObj == null)
+        {
+            return;
+        }
+
         if (responceObj.message.type.Equals(MESSAGE_TYPE.WARNING) && responceObj.message.description.Equals("duplicate login"))
         {
             this.openRegistrationErrorMessage("Этот логин уже занят!");
@@ -85,6 +90,10 @@ public class RegistrationRoot : MonoBehaviour
         {
             ClientMetadata.isRegistrationSuccessful = true;
             this.loadAuthorizationScene();
+        }
+        else
+        {
+            this.openRegistrationErrorMessage("Регистрация не удалась!");
         }
     }
 

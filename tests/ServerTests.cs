@@ -66,7 +66,7 @@ public class ServerTests
         Engine.fill(authorization, "loginInputField", "boris", "passwordInputField", "secret!pX");
         authorization.onClickSingInButton();
         Assert.False(error.gameObject.activeInHierarchy);
-        Assert.True(Engine.waitFor(() => error.gameObject.activeInHierarchy));
+        Assert.True(Engine.waitFor(() => error.text == "Неверный логин или пароль!"));
         GameServer.clientVersion = "next";
         Text outdated = Engine.part<Text>(signIn("boris", "secret!pw"), "errorMessage");
         Assert.True(Engine.waitFor(() => outdated.text == "Клиент устарел! Обновитесь"));
@@ -91,7 +91,8 @@ public class ServerTests
         Assert.Equal("old_oak", ClientMetadata.getHeroByDeckId(ClientMetadata.plantsGuid).getAvatar());
         GameServer.stop();
         menu.startGameButton();
-        Assert.False(Engine.waitFor(() => SceneManager.loadedSceneName != "Scenes/Registration/Registration"));
+        Text error = Engine.part<Text>(signIn("gleb", "secret!pw"), "errorMessage");
+        Assert.False(Engine.waitFor(() => SceneManager.loadedSceneName != "Scenes/Registration/Registration" || error.gameObject.activeInHierarchy));
         GameServer.start(port);
         menu.startGameButton();
         Assert.True(Engine.waitFor(() => SceneManager.loadedSceneName == "Scenes/BeforeGame/BeforeGame"));
