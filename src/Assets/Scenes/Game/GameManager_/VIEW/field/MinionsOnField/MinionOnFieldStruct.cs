@@ -2,7 +2,7 @@ using System;
 
 using AURORS_kernel;
 
-namespace Assets.Scenes.Game.GameManager_.VIEW.@field.MinionsOnField
+namespace Assets.Scenes.Game.GameManager_.VIEW.field.MinionsOnField
 {
     /// <summary>
     /// Value type: edits made to a copy never reach the original.
