@@ -60,14 +60,12 @@ internal static class API
 
     public static void callAutorisation<ClassNameCallback>(ClassNameCallback content, FUNC_VOID_GENERIC<ClassNameCallback> callback)
     {
-        APIRequesType type = APIRequesType.POST;
-        callController<ClassNameCallback>(autorizationControllerName, type, content, callback);
+        callController<ClassNameCallback>(autorizationControllerName, APIRequesType.POST, content, callback);
     }
 
     public static void callRegistration<ClassNameCallback>(ClassNameCallback content, FUNC_VOID_GENERIC<ClassNameCallback> callback)
     {
-        APIRequesType type = APIRequesType.POST;
-        callController<ClassNameCallback>(registrationControllerName, type, content, callback);
+        callController<ClassNameCallback>(registrationControllerName, APIRequesType.POST, content, callback);
     }
 
     private static async void callController<ClassNameCallback>(string requestUri, APIRequesType type, FUNC_VOID_GENERIC<ClassNameCallback> callback)

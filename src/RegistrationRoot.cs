@@ -65,8 +65,7 @@ public class RegistrationRoot : MonoBehaviour
 
     public void trimWhiteSpace(InputField input)
     {
-        string inputTrim = input.text.Trim();
-        input.text = inputTrim;
+        input.text = input.text.Trim();
     }
 
     private void openRegistrationErrorMessage(string desctiption)
