@@ -159,13 +159,13 @@ public class RegistrationRoot : MonoBehaviour
             return;
         }
 
-        REGISTRATION temporaryObject = new REGISTRATION();
-        temporaryObject.nick = nick;
-        temporaryObject.login = login;
-        temporaryObject.password = password;
-        temporaryObject.firstName = firstName;
-        temporaryObject.lastName = lastName;
-        API.callRegistration(temporaryObject, this.callBackCreateButton);
+        REGISTRATION registration = new REGISTRATION();
+        registration.nick = nick;
+        registration.login = login;
+        registration.password = password;
+        registration.firstName = firstName;
+        registration.lastName = lastName;
+        API.callRegistration(registration, this.callBackCreateButton);
     }
 
     public void backButton()
